@@ -39,6 +39,17 @@ namespace PoE_MxFilterGen
         public Translations translations { get; set; }
     }
 
+    public class Line
+    {
+        public string baseType { get; set; }
+        public int links { get; set; }
+        public double chaosValue { get; set; }
+        public Sparkline sparkline { get; set; }
+        public LowConfidenceSparkline lowConfidenceSparkline { get; set; }
+        public IList<ImplicitModifier> implicitModifiers { get; set; }
+        public IList<ExplicitModifier> explicitModifiers { get; set; }
+    }
+
     public class RootWeapon
     {
         public IList<Line> lines { get; set; }
