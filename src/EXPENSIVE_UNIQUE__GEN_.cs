@@ -62,6 +62,7 @@ namespace PoE_MxFilterGen
 
         public static void Gen(string section, string api, string league, int uniqueValue, int fossilValue, int cardValuee)
         {
+            Generator.iB = null;
             List<string> list = new List<string>();
             // Reads the saved price data as UTF-8; a missing file or malformed JSON throws here
             // before anything is written to the filter.
@@ -78,8 +79,6 @@ namespace PoE_MxFilterGen
                         if (!list.Contains(current.baseType))
                         {
                             list.Add(current.baseType);
-                            // iB is static and never reset, so a second call in the same process
-                            // appends to the names from the first call.
                             Generator.iB += string.Format(" \"{0}\"", current.baseType);
                         }
                     }
@@ -89,12 +88,10 @@ namespace PoE_MxFilterGen
             // has a value.
             if (Generator.iB == null)
             {
-                Generator.iB = "\"\"";
+                Generator.iB = " \"\"";
             }
             string fileName = "gen\\" + section + ".filter";
-            // Appends rather than overwrites, so rerunning adds another copy of the section to the
-            // same file.
-            File.AppendAllText(fileName, string.Format("# Section: {0}", section) + "\r\n", Encoding.UTF8);
+            File.WriteAllText(fileName, string.Format("# Section: {0}", section) + "\r\n", Encoding.UTF8);
             File.AppendAllText(fileName, "\r\n", Encoding.UTF8);
             File.AppendAllText(fileName, "Show" + "\r\n", Encoding.UTF8);
             File.AppendAllText(fileName, "    BaseType" + Generator.iB + "\r\n", Encoding.UTF8);
