@@ -19,6 +19,11 @@ namespace PoE_MxFilterGen
             return string.Format("{{\"baseType\":\"{0}\",\"links\":{1},\"chaosValue\":{2}}}", baseType, links, chaosValue);
         }
 
+        private static string Prices(params string[] weapons)
+        {
+            return "{\"lines\":[" + string.Join(",", weapons) + "]}";
+        }
+
         // A fresh working folder with data\ and gen\, holding the given price file when it is not null.
         private static void NewFolder(string json)
         {
@@ -46,28 +51,28 @@ namespace PoE_MxFilterGen
         [Fact]
         public void ListsEachQualifyingBaseTypeOnce()
         {
-            NewFolder("{\"lines\":[" + string.Join(",",
+            NewFolder(Prices(
                 Weapon("Infernal Sword", 0, 120.5),
                 Weapon("Infernal Sword", 5, 40),
                 Weapon("Judgement Staff", 2, 10),
                 Weapon("Imperial Bow", 6, 900),
-                Weapon("Siege Axe", 0, 9.99)) + "]}");
+                Weapon("Siege Axe", 0, 9.99)));
             Assert.Equal(Section(" \"Infernal Sword\" \"Judgement Staff\""), Run());
         }
 
         [Fact]
         public void RerunHoldsOneSectionOfTheSecondCallOnly()
         {
-            NewFolder("{\"lines\":[" + Weapon("Infernal Sword", 0, 50) + "]}");
+            NewFolder(Prices(Weapon("Infernal Sword", 0, 50)));
             Run();
-            WriteData("{\"lines\":[" + Weapon("Infernal Sword", 0, 5) + "," + Weapon("Siege Axe", 1, 30) + "]}");
+            WriteData(Prices(Weapon("Infernal Sword", 0, 5), Weapon("Siege Axe", 1, 30)));
             Assert.Equal(Section(" \"Siege Axe\""), Run());
         }
 
         [Fact]
         public void NoQualifyingLineWritesEmptyBaseType()
         {
-            NewFolder("{\"lines\":[" + Weapon("Siege Axe", 0, 1) + "]}");
+            NewFolder(Prices(Weapon("Siege Axe", 0, 1)));
             Assert.Equal(Section(" \"\""), Run());
         }
 
