@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
 using Xunit;
@@ -16,7 +17,7 @@ namespace PoE_MxFilterGen
 
         private static string Weapon(string baseType, int links, double chaosValue)
         {
-            return string.Format("{{\"baseType\":\"{0}\",\"links\":{1},\"chaosValue\":{2}}}", baseType, links, chaosValue);
+            return string.Format(CultureInfo.InvariantCulture, "{{\"baseType\":\"{0}\",\"links\":{1},\"chaosValue\":{2}}}", baseType, links, chaosValue);
         }
 
         private static string Prices(params string[] weapons)
