@@ -66,8 +66,8 @@ namespace PoE_MxFilterGen
             List<string> list = new List<string>();
             // Reads the saved price data as UTF-8; a missing file or malformed JSON throws here
             // before anything is written to the filter.
-            RootWeapon expr_07 = (RootWeapon)JsonConvert.DeserializeObject(File.ReadAllText("data/ninja.weapon.json", Encoding.UTF8), typeof(RootWeapon));
-            foreach (Line current in expr_07.lines)
+            RootWeapon weaponPrices = JsonConvert.DeserializeObject<RootWeapon>(File.ReadAllText("data/ninja.weapon.json", Encoding.UTF8));
+            foreach (Line current in weaponPrices.lines)
             {
                 // Six-link items are left out; any line with five links or fewer is considered.
                 if (current.links <= 5)
