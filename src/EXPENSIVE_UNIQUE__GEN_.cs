@@ -60,7 +60,7 @@ namespace PoE_MxFilterGen
     {
         private static string iB;
 
-        public static void Gen(string section, string api, string league, int uniqueValue, int fossilValue, int cardValuee)
+        public static void Gen(string section, string api, string league, int uniqueValue, int fossilValue, int cardValue)
         {
             Generator.iB = null;
             List<string> list = new List<string>();
